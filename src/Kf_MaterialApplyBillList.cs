@@ -70,7 +70,7 @@ namespace ZENLEREX.Client.Kf
             ((System.ComponentModel.ISupportInitialize)(this.gridQuery1)).BeginInit();
             this.gridQuery1.Name = "gridQuery1";
             ((RowColCollection)(this.gridQuery1.Rows)).Count = 2;
-            this.gridQuery1.DoubleClick += new System.EventHandler(this.gridBaseSetQuery_DoubleClick);
+            this.gridQuery1.DoubleClick += new System.EventHandler(this.gridQuery1_DoubleClick);
             this.toolBarBase.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
             this.BrowseButton,
             this.CopyButton,
@@ -85,7 +85,7 @@ namespace ZENLEREX.Client.Kf
             this.ExitButton});
             this.toolBarBase.Name = "toolBarBase";
             this.toolBarBase.Size = new System.Drawing.Size(1176, 43);
-            this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.BaseSettoolBar_ButtonClick);
+            this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarBase_ButtonClick);
             this.imageListBase.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListBase.ImageStream")));
             this.TitleBar.Name = "TitleBar";
             // 
@@ -279,12 +279,12 @@ namespace ZENLEREX.Client.Kf
                     QueryOperation();
             }
         }
-        private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
+        private void gridQuery1_DoubleClick(object sender, System.EventArgs e)
         {
             BrowseRowOperation(2,false);
         }
         //输入工具条菜单
-        private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+        private void toolBarBase_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
         {
             if (e.Button.Tag == null) return; 
             // Keyboard shortcuts call the same permission check themselves, because they bypass
