@@ -69,7 +69,7 @@ namespace ZENLEREX.Client.Kf
             ((System.ComponentModel.ISupportInitialize)(this.BrowseRowQueryCondition)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridQuery1)).BeginInit();
             this.gridQuery1.Name = "gridQuery1";
-            ((RowColCollection)(this.gridQuery1.Rows)).Count = 2;
+            this.gridQuery1.Rows.Count = 2;
             this.gridQuery1.DoubleClick += new System.EventHandler(this.gridQuery1_DoubleClick);
             this.toolBarBase.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
             this.BrowseButton,

@@ -88,7 +88,7 @@ namespace ZENLEREX.Client.Kf
             _IsOkButton = "1";
             // Reads the control by name, so the style code must define an input named
             // MaterialCode.
-            _MaterialCode = FindControl("MaterialCode").Text.ToString();
+            _MaterialCode = FindControl("MaterialCode").Text;
             this.Close();
       
         }
