@@ -201,7 +201,7 @@ namespace ZENLEREX.Client.Kf
         {
             // The grid holds one fixed header row, so a count of 1 means no bill rows and there is
             // nothing to code.
-            if (gridQuery1.Rows.Count == 1) return;
+            if (gridQuery1.Rows.Count == RowColCollection.Fixed) return;
 
             if (!ZENLEREX.Win.Common.CommonFunction.Security("Kf_MaterialApply_Check")) return;
 

@@ -66,7 +66,7 @@ namespace ZENLEREX.Win.Frm
             dt.Columns.Add("ColumnName");
             dt.Columns.Add("Operator");
             dt.Columns.Add("Value", typeof(object));
-            dt.Rows.Add(BrowseQueryConditionColmnsCode, "=", gridQuery1.Row < 1 ? "" : gridQuery1[gridQuery1.Row, BrowseQueryConditionColmnsCode]);
+            dt.Rows.Add(BrowseQueryConditionColmnsCode, "=", gridQuery1.Row < C1.Win.C1FlexGrid.RowColCollection.Fixed ? "" : gridQuery1[gridQuery1.Row, BrowseQueryConditionColmnsCode]);
         }
 
         public void QueryOperation()
