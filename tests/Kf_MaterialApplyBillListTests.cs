@@ -15,7 +15,7 @@ using ZENLEREX.Win.Frm;
 namespace ZENLEREX.Client.Kf.Tests
 {
     /// <summary>
-    /// Each job through the list form as Main opens it, on a data file emptied for each test. The
+    /// Each operation of the list form as Main opens it, on a data file emptied for each test. The
     /// dialogs are driven while they are open by a Forms timer that ticks inside their modal loops.
     /// </summary>
     public class Kf_MaterialApplyBillListTests : MarshalByRefObject, IDisposable
